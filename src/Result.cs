@@ -55,7 +55,7 @@ namespace BT60RSSI
 		private static ManualResetEvent hEvent;
 		private static ManualResetEvent hReceiveEvent;
 		public string strCurrrentRSSI;
-		[DllImport("kernel32", EntryPoint="CopyMemory", SetLastError=true)]
+		[DllImport("kernel32", EntryPoint="RtlMoveMemory", SetLastError=true)]
 		public static extern UInt32 CopyMemory (
 			Byte[] Destination,
 			String Source,
@@ -838,7 +838,7 @@ namespace BT60RSSI
 								string strW = "-";
 								strCurrrentRSSI = "-*-";
 								len = strRecv.IndexOf("=");
-								if(len > 0){
+								if(len >= 0){
 									//X60 =-75,T1,DT
 									//X62 =75,T
 									if(fVersion == 100){
