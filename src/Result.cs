@@ -146,7 +146,7 @@ namespace BT60RSSI
 		{
 			// Set Save Dialog Status
 			saveFileDialog.Filter = "CSV files{*.csv}|*.csv"; 
-			saveFileDialog.InitialDirectory = System.Windows.Forms.Application.ExecutablePath;
+			saveFileDialog.InitialDirectory = System.Windows.Forms.Application.StartupPath;
 
 			if(saveFileDialog.ShowDialog() == DialogResult.Cancel){
 				return;
@@ -155,52 +155,55 @@ namespace BT60RSSI
 			Stream st = saveFileDialog.OpenFile();
 			if (st == null) return;
 
-			int i;
-			ListViewItem LstItem;
-			Byte[] data;
-			int dataLength;
-			for (i=0;i<Lst_Cmd.Items.Count;i++)
-			{
-				LstItem = Lst_Cmd.Items[i];
+			try{
+				int i;
+				ListViewItem LstItem;
+				Byte[] data;
+				int dataLength;
+				for (i=0;i<Lst_Cmd.Items.Count;i++)
+				{
+					LstItem = Lst_Cmd.Items[i];
 
-				dataLength = LstItem.Text.Length;
-				data = new Byte[dataLength];
-				Result.CopyMemory(data, LstItem.Text, dataLength);
-				st.Write(data, 0, dataLength);
+					dataLength = LstItem.Text.Length;
+					data = new Byte[dataLength];
+					Result.CopyMemory(data, LstItem.Text, dataLength);
+					st.Write(data, 0, dataLength);
 				
-				dataLength = 1;
-				data = new Byte[dataLength];
-				Result.CopyMemory(data, ",", dataLength);
-				st.Write(data, 0, dataLength);
+					dataLength = 1;
+					data = new Byte[dataLength];
+					Result.CopyMemory(data, ",", dataLength);
+					st.Write(data, 0, dataLength);
 				
-				dataLength = Lst_Cmd.Items[i].SubItems[1].Text.Length;
-				data = new Byte[dataLength];
-				Result.CopyMemory(data, Lst_Cmd.Items[i].SubItems[1].Text, dataLength);
-				st.Write(data, 0, dataLength);
+					dataLength = Lst_Cmd.Items[i].SubItems[1].Text.Length;
+					data = new Byte[dataLength];
+					Result.CopyMemory(data, Lst_Cmd.Items[i].SubItems[1].Text, dataLength);
+					st.Write(data, 0, dataLength);
 
-				dataLength = 2;
-				data = new Byte[dataLength];
-				Result.CopyMemory(data, "\r\n", dataLength);
-				st.Write(data, 0, dataLength);
+					dataLength = 2;
+					data = new Byte[dataLength];
+					Result.CopyMemory(data, "\r\n", dataLength);
+					st.Write(data, 0, dataLength);
+				}
+
+				// The +5, +4 and +5 extra bytes read past the end of each string's characters.
+				dataLength = (int)Txt_Device.Text.Length;
+				data = new Byte[dataLength + 5];
+				Result.CopyMemory(data, Txt_Device.Text, dataLength + 5);
+				st.Write(data, 0, dataLength + 5);
+
+				dataLength = (int)Txt_Adrs.Text.Length;
+				data = new Byte[dataLength + 4];
+				Result.CopyMemory(data, Txt_Adrs.Text, dataLength + 4);
+				st.Write(data, 0, dataLength + 4);
+
+				dataLength = (int)Txt_Version.Text.Length;
+				data = new Byte[dataLength + 5];
+				Result.CopyMemory(data, Txt_Version.Text, dataLength + 5);
+				st.Write(data, 0, dataLength + 5);
 			}
-
-			// The +5, +4 and +5 extra bytes read past the end of each string's characters.
-			dataLength = (int)Txt_Device.Text.Length;
-			data = new Byte[dataLength + 5];
-			Result.CopyMemory(data, Txt_Device.Text, dataLength + 5);
-			st.Write(data, 0, dataLength + 5);
-
-			dataLength = (int)Txt_Adrs.Text.Length;
-			data = new Byte[dataLength + 4];
-			Result.CopyMemory(data, Txt_Adrs.Text, dataLength + 4);
-			st.Write(data, 0, dataLength + 4);
-
-			dataLength = (int)Txt_Version.Text.Length;
-			data = new Byte[dataLength + 5];
-			Result.CopyMemory(data, Txt_Version.Text, dataLength + 5);
-			st.Write(data, 0, dataLength + 5);
-
-			st.Close();
+			finally{
+				st.Close();
+			}
 			fSave = true;
 		}
 		
@@ -625,8 +628,8 @@ namespace BT60RSSI
 
 		/// <summary>
 		/// Runs on a thread-pool thread, not the UI thread. It only hands results back through
-		/// fSend/fRecv/fEcho/fRSSI/fVersion/strCurrrentRSSI and the two events, and it also writes
-		/// the text boxes directly.
+		/// fSend/fRecv/fEcho/fRSSI/fVersion/strCurrrentRSSI and the two events, and it hands its
+		/// text box and check box changes to the UI thread through BeginInvoke.
 		/// </summary>
 		private void serialPort_DataReceived(object sender, System.IO.Ports.SerialDataReceivedEventArgs e)
 		{
@@ -757,29 +760,29 @@ namespace BT60RSSI
 								if(strErr.Substring(0,4) == "BT62"){
 									fRecv = 0;
 									fVersion = 100;
-									Txt_Version.Text = "F/Wバージョン : " + strErr.Substring(9,(strRecv.Length - 9));
+									BeginInvoke((MethodInvoker)delegate{ Txt_Version.Text = "F/Wバージョン : " + strErr.Substring(9,(strRecv.Length - 9)); });
 									ParentForm.fVersion = 100;
 								}
 								else if(strErr.Substring(0,8) == "Ver 4.77"){
 									fRecv = 0;
 									fVersion = 477;
-									Txt_Version.Text = "F/Wバージョン : 4.77";
+									BeginInvoke((MethodInvoker)delegate{ Txt_Version.Text = "F/Wバージョン : 4.77"; });
 									// On 4.77 firmware the auto re-measure option is turned off
 									// and locked.
-									Chk_Auto.Checked = false;
-									Chk_Auto.Enabled = false;
+									BeginInvoke((MethodInvoker)delegate{ Chk_Auto.Checked = false; });
+									BeginInvoke((MethodInvoker)delegate{ Chk_Auto.Enabled = false; });
 									ParentForm.fVersion = 477;
 								}
 								else if(strErr.Substring(0,8) == "Ver 6.15"){
 									fRecv = 0;
 									fVersion = 615;
-									Txt_Version.Text = "F/Wバージョン : 6.15";
+									BeginInvoke((MethodInvoker)delegate{ Txt_Version.Text = "F/Wバージョン : 6.15"; });
 									ParentForm.fVersion = 615;
 								}
 								else if(strErr.Substring(0,8) == "Ver 6.30"){
 									fRecv = 0;
 									fVersion = 630;
-									Txt_Version.Text = "F/Wバージョン : 6.30";
+									BeginInvoke((MethodInvoker)delegate{ Txt_Version.Text = "F/Wバージョン : 6.30"; });
 									ParentForm.fVersion = 630;
 								}
 							}
@@ -789,7 +792,7 @@ namespace BT60RSSI
 					case Send_GetBluetoothName://20	ESC GN
 						len = 0;
 						if(strRecv.Length > len){
-							Txt_Device.Text = "デバイス名    : " + strRecv;
+							BeginInvoke((MethodInvoker)delegate{ Txt_Device.Text = "デバイス名    : " + strRecv; });
 							fRecv = 0;
 						}
 						hEvent.Set();
@@ -797,7 +800,7 @@ namespace BT60RSSI
 					case Send_GetBluetoothAdrs://21	ESC GB(I)
 						len = 0;
 						if(strRecv.Length > len){
-							Txt_Adrs.Text = "BTアドレス    : " + strRecv;
+							BeginInvoke((MethodInvoker)delegate{ Txt_Adrs.Text = "BTアドレス    : " + strRecv; });
 							fRecv = 0;
 						}
 						hEvent.Set();
@@ -1042,9 +1045,9 @@ namespace BT60RSSI
 					Lst_Cmd.Items[Count - 1].ForeColor = Color.Red;
 					Lst_Cmd.Items[Count - 1].BackColor = SystemColors.Control;
 				}	
-				// When Count reaches MaxCount the measurement stops. A MaxCount of 0 or less never
-				// matches, so the run continues until stopped.
-				if(MaxCount == Count){
+				// When Count reaches MaxCount, or passes it through an error row added on a reconnect,
+				// the measurement stops. A MaxCount of 0 or less never matches, so the run continues until stopped.
+				if(MaxCount > 0 && Count >= MaxCount){
 					f630Close = true;
 					timer.Stop();
 					MessageBox.Show("指定回数終了しました");

@@ -28,6 +28,8 @@ namespace BT60RSSI.Tests
 		{
 			message = null;
 			answer = DialogResult.OK;
+			// As under a debugger on Windows: a control touched off its own thread throws.
+			Control.CheckForIllegalCrossThreadCalls = true;
 			dialogs = new System.Windows.Forms.Timer();
 			dialogs.Interval = 100;
 			dialogs.Tick += AnswerDialogs;
@@ -223,7 +225,7 @@ namespace BT60RSSI.Tests
 			Environment.SetEnvironmentVariable("ADAPTER_RSSI", path);
 		}
 
-		/// <summary>Opens the main window, picks the port, interval and count, presses 測定開始.</summary>
+		/// <summary>Opens the main window, picks the port, interval and count, presses 測定開始, lets the window update.</summary>
 		private Result Start(string port, int interval, int count)
 		{
 			main = new BT62RSSI();
@@ -233,6 +235,7 @@ namespace BT60RSSI.Tests
 			Find<NumericUpDown>(main, "Num_Interval").Value = interval;
 			Find<NumericUpDown>(main, "Num_Count").Value = count;
 			Find<Button>(main, "Btn_Start").PerformClick();
+			Application.DoEvents();
 			return Open<Result>();
 		}
 
