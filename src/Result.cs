@@ -54,7 +54,7 @@ namespace BT60RSSI
         public BT62RSSI ParentForm;
 		private static ManualResetEvent hEvent;
 		private static ManualResetEvent hReceiveEvent;
-		public string strCurrrentRSSI;
+		public string strCurrentRSSI;
 		[DllImport("kernel32", EntryPoint="RtlMoveMemory", SetLastError=true)]
 		public static extern UInt32 CopyMemory (
 			Byte[] Destination,
@@ -452,7 +452,7 @@ namespace BT60RSSI
 						break;
 					}
 
-					strCurrrentRSSI = "-*-";
+					strCurrentRSSI = "-*-";
 					fRecv = 1;
 					serialPort.DiscardInBuffer();
 					serialPort.DiscardOutBuffer();
@@ -628,7 +628,7 @@ namespace BT60RSSI
 
 		/// <summary>
 		/// Runs on a thread-pool thread, not the UI thread. It only hands results back through
-		/// fSend/fRecv/fEcho/fRSSI/fVersion/strCurrrentRSSI and the two events, and it hands its
+		/// fSend/fRecv/fEcho/fRSSI/fVersion/strCurrentRSSI and the two events, and it hands its
 		/// text box and check box changes to the UI thread through BeginInvoke.
 		/// </summary>
 		private void serialPort_DataReceived(object sender, System.IO.Ports.SerialDataReceivedEventArgs e)
@@ -839,7 +839,7 @@ namespace BT60RSSI
 							}
 							else{
 								string strW = "-";
-								strCurrrentRSSI = "-*-";
+								strCurrentRSSI = "-*-";
 								len = strRecv.IndexOf("=");
 								if(len >= 0){
 									//X60 =-75,T1,DT
@@ -850,7 +850,7 @@ namespace BT60RSSI
 										pos = strRecv.IndexOf(",");
 										strW = strRecv.Substring((len + 1),(pos - len - 1));
 										int digit = Int32.Parse(strW,System.Globalization.NumberStyles.Integer);
-										strCurrrentRSSI = string.Format("{0:D}",digit);
+										strCurrentRSSI = string.Format("{0:D}",digit);
 									}
 									else{
 										// Other firmware replies as "=-75,T1,DT". The field
@@ -859,7 +859,7 @@ namespace BT60RSSI
 										strW = strRecv.Substring(len,(strRecv.Length - len));
 										pos = strRecv.IndexOf(",");
 										strW = strRecv.Substring((len + 1),(pos - len - 1));
-										strCurrrentRSSI = string.Format("{0:D}",Byte.Parse(strW,System.Globalization.NumberStyles.HexNumber));
+										strCurrentRSSI = string.Format("{0:D}",Byte.Parse(strW,System.Globalization.NumberStyles.HexNumber));
 									}
 								}
 								fRecv = 0;
@@ -868,7 +868,7 @@ namespace BT60RSSI
 						// On any failure the shown value goes back to "-*-". timer_Tick skips
 						// logging while that marker is present.
 						if(fRecv == 1){
-							strCurrrentRSSI = "-*-";
+							strCurrentRSSI = "-*-";
 						}
 						hEvent.Set();
 						break;
@@ -1010,30 +1010,30 @@ namespace BT60RSSI
 			}
 			// "-*-" marks a missing or failed reading. IndexOf("*") is 1 there, so those ticks are
 			// not logged.
-			if(strCurrrentRSSI.IndexOf("*") > 0){
+			if(strCurrentRSSI.IndexOf("*") > 0){
 				return;
 			}
 			// MaxTime must be nonzero, or the modulo throws. With MaxTime 5, a row is added on
 			// every fifth tick.
 			if(TimeCount % MaxTime == 0){
 				Count ++;
-				Lst_Cmd.Items.Add(strCurrrentRSSI);
+				Lst_Cmd.Items.Add(strCurrentRSSI);
 				string str = string.Format("{0:D2}:{1:D2}:{2:D2}",dt.Hour,dt.Minute,dt.Second);
 				Lst_Cmd.Items[Count - 1].SubItems.Add(str);
-				int RSSI = Int32.Parse(strCurrrentRSSI,System.Globalization.NumberStyles.Integer);
+				int RSSI = Int32.Parse(strCurrentRSSI,System.Globalization.NumberStyles.Integer);
 				// Shifting by 255 turns dB into a byte for min/max tracking. For example, -75
 				// gives 180 and -40 gives 215. Readings at or below -256 or above 0 wrap.
 				RSSI += 255;
 				byte digit = (byte)RSSI;
 				if(MaxRSSI <= digit){
 					MaxRSSI = digit;
-					Txt_Max.Text = strCurrrentRSSI + "(dB)" + string.Format(" {0:D2}:{1:D2}:{2:D2}",dt.Hour,dt.Minute,dt.Second);
+					Txt_Max.Text = strCurrentRSSI + "(dB)" + string.Format(" {0:D2}:{1:D2}:{2:D2}",dt.Hour,dt.Minute,dt.Second);
 				}
 				// digit < 0xff keeps a reading of 0 dB (255) from becoming the minimum, since 0xff
 				// is the "nothing seen yet" start value.
 				if(MinRSSI >= digit && digit < 0xff){
 					MinRSSI = digit;
-					Txt_Min.Text = strCurrrentRSSI + "(dB)" + string.Format(" {0:D2}:{1:D2}:{2:D2}",dt.Hour,dt.Minute,dt.Second);
+					Txt_Min.Text = strCurrentRSSI + "(dB)" + string.Format(" {0:D2}:{1:D2}:{2:D2}",dt.Hour,dt.Minute,dt.Second);
 					Txt_Min.ForeColor= Color.Black;
 					Txt_Min.BackColor= SystemColors.Control;
 				}
