@@ -16,23 +16,23 @@ namespace BT60RSSI
 	public class Result : System.Windows.Forms.Form
 	{
 		//  制御コード	16進表記	機能
-		public const byte Recv_OK						= (byte)0x00;	//	0	        OK
-		public const byte Recv_NG						= (byte)0x01;	//  1       	NG
-		public const byte Send_CmdModeStart				= (byte)0x00;	//	0	ctrl-A		コマンドモード開始＆Timeout
-		public const byte Send_CmdModeStop				= (byte)0x01;	//	1	ctrl-B		コマンドモード終了
-		public const byte Send_GetBaudRate				= (byte)0x05;	//	5	ESC-D		ボーレート取得
-		public const byte Send_GetDataBits				= (byte)0x06;	//	6	ESC-DAT		データビット取得
-		public const byte Send_GetParity				= (byte)0x07;	//	7	ESC-P		パリティ取得
-		public const byte Send_GetStopBits				= (byte)0x08;	//	8	ESC-STOP	ストップビット取得
-		public const byte Send_SetMode					= (byte)0x0A;	//	10	ESC-A		モード設定/変更/参照
-		public const byte Send_GetFirmVersion			= (byte)0x11;	//  17      ESC-V(J)
-		public const byte Send_ECHO						= (byte)0x12;	//  18      ESC-(+)
-		public const byte Send_RSSI						= (byte)0x13;	//  19      ESC-L
-		public const byte Send_GetBluetoothName			= (byte)0x14;	//  20      ESC GN
-		public const byte Send_GetBluetoothAdrs			= (byte)0x15;	//  21      ESC GB(I)
-		public const byte Send_GetOther 				= (byte)0x16;	//  22      ESC Egr
-		public const byte Recv_OtherVersion 			= (byte)0x17;	//  23      ESC VJ
-		public const byte Send_xxxxx					= (byte)0xff;	//	-1	xxxxx		無応答チェック
+		public const byte Recv_OK						= 0x00;	//	0	        OK
+		public const byte Recv_NG						= 0x01;	//  1       	NG
+		public const byte Send_CmdModeStart				= 0x00;	//	0	ctrl-A		コマンドモード開始＆Timeout
+		public const byte Send_CmdModeStop				= 0x01;	//	1	ctrl-B		コマンドモード終了
+		public const byte Send_GetBaudRate				= 0x05;	//	5	ESC-D		ボーレート取得
+		public const byte Send_GetDataBits				= 0x06;	//	6	ESC-DAT		データビット取得
+		public const byte Send_GetParity				= 0x07;	//	7	ESC-P		パリティ取得
+		public const byte Send_GetStopBits				= 0x08;	//	8	ESC-STOP	ストップビット取得
+		public const byte Send_SetMode					= 0x0A;	//	10	ESC-A		モード設定/変更/参照
+		public const byte Send_GetFirmVersion			= 0x11;	//  17      ESC-V(J)
+		public const byte Send_ECHO						= 0x12;	//  18      ESC-(+)
+		public const byte Send_RSSI						= 0x13;	//  19      ESC-L
+		public const byte Send_GetBluetoothName			= 0x14;	//  20      ESC GN
+		public const byte Send_GetBluetoothAdrs			= 0x15;	//  21      ESC GB(I)
+		public const byte Send_GetOther 				= 0x16;	//  22      ESC Egr
+		public const byte Recv_OtherVersion 			= 0x17;	//  23      ESC VJ
+		public const byte Send_xxxxx					= 0xff;	//	-1	xxxxx		無応答チェック
 		private byte fopen;
 		private byte fSend;
 		private byte fRecv;
@@ -99,7 +99,7 @@ namespace BT60RSSI
 			MinRSSI = 0xff;
 			f630Close = false;
 			fSave = false;
-			fopen = (byte)0;
+			fopen = 0;
 			fVersion = 0;
 			fProfile = 0;			
 			Btn_Stop.Enabled = false;
@@ -186,17 +186,17 @@ namespace BT60RSSI
 				}
 
 				// The +5, +4 and +5 extra bytes read past the end of each string's characters.
-				dataLength = (int)Txt_Device.Text.Length;
+				dataLength = Txt_Device.Text.Length;
 				data = new Byte[dataLength + 5];
 				Result.CopyMemory(data, Txt_Device.Text, dataLength + 5);
 				st.Write(data, 0, dataLength + 5);
 
-				dataLength = (int)Txt_Adrs.Text.Length;
+				dataLength = Txt_Adrs.Text.Length;
 				data = new Byte[dataLength + 4];
 				Result.CopyMemory(data, Txt_Adrs.Text, dataLength + 4);
 				st.Write(data, 0, dataLength + 4);
 
-				dataLength = (int)Txt_Version.Text.Length;
+				dataLength = Txt_Version.Text.Length;
 				data = new Byte[dataLength + 5];
 				Result.CopyMemory(data, Txt_Version.Text, dataLength + 5);
 				st.Write(data, 0, dataLength + 5);
@@ -250,7 +250,7 @@ namespace BT60RSSI
 			int receiveCmdTimeout = 2000;//2sec timeout
 
 			if(fClose == true){
-				if(fopen == (byte)1){
+				if(fopen == 1){
 					fopen = 0;
 					serialPort.Close();
 				}
@@ -593,7 +593,7 @@ namespace BT60RSSI
 			int receiveCmdTimeout = 2000;//2sec timeout
 
 			try{
-				if(fopen == (byte)1){
+				if(fopen == 1){
 					serialPort.DiscardInBuffer();
 					serialPort.DiscardOutBuffer();
 					Thread.Sleep(100);
@@ -653,7 +653,7 @@ namespace BT60RSSI
 				do{
 					// 受信したデータの長さを取得
 					intReadLength = (byte)serialPort.BytesToRead;
-					serialPort.Read(bytBuffer, (int)(intLength), (int)intReadLength);
+					serialPort.Read(bytBuffer, intLength, intReadLength);
 					// 受信したデータを元データに足す
 					intLength += intReadLength;
 					Thread.Sleep(50);
