@@ -293,9 +293,9 @@ namespace BT60RSSI
 				// do/while(false) lets any failed step break out to the shared error path below.
 				// fSend then still names the step that failed.
 				do{
-					// fRecv is set to 1 before each send, so a missing reply counts as failure.
+					// fRecv is set to Recv_NG before each send, so a missing reply counts as failure.
 					// The handler clears it on success.
-					fRecv = 1;
+					fRecv = Recv_NG;
 					serialPort.DiscardInBuffer();
 					serialPort.DiscardOutBuffer();
 					Thread.Sleep(100);
@@ -315,13 +315,13 @@ namespace BT60RSSI
 						break;
 					}
 					else{
-						if(fRecv == 1){
+						if(fRecv == Recv_NG){
 							hEvent.WaitOne(50);
 							break;
 						}
 					}
 
-					fRecv = 1;
+					fRecv = Recv_NG;
 					serialPort.DiscardInBuffer();
 					serialPort.DiscardOutBuffer();
 					Thread.Sleep(100);
@@ -335,7 +335,7 @@ namespace BT60RSSI
 						break;
 					}
 					else{
-						if(fRecv == 1){
+						if(fRecv == Recv_NG){
 							hEvent.WaitOne(50);
 							break;
 						}
@@ -344,7 +344,7 @@ namespace BT60RSSI
 					// The first "+" may have turned echo on. A second "+" toggles it back, so
 					// echoed bytes do not corrupt later replies.
 					if(fEcho == 1){//ECHO ON設定済みのとき	
-						fRecv = 1;
+						fRecv = Recv_NG;
 						serialPort.DiscardInBuffer();
 						serialPort.DiscardOutBuffer();
 						Thread.Sleep(100);
@@ -357,14 +357,14 @@ namespace BT60RSSI
 							break;
 						}
 						else{
-							if(fRecv == 1){
+							if(fRecv == Recv_NG){
 								hEvent.WaitOne(50);
 								break;
 							}
 						}
 					}
 
-					fRecv = 1;
+					fRecv = Recv_NG;
 					serialPort.DiscardInBuffer();
 					serialPort.DiscardOutBuffer();
 					Thread.Sleep(100);
@@ -377,7 +377,7 @@ namespace BT60RSSI
 						break;
 					}
 					else{
-						if(fRecv == 1){
+						if(fRecv == Recv_NG){
 							hEvent.WaitOne(50);
 							break;
 						}
@@ -416,7 +416,7 @@ namespace BT60RSSI
 						return false;
 					}
 
-					fRecv = 1;
+					fRecv = Recv_NG;
 					serialPort.DiscardInBuffer();
 					serialPort.DiscardOutBuffer();
 					Thread.Sleep(100);
@@ -429,12 +429,12 @@ namespace BT60RSSI
 						break;
 					}
 
-					if(fRecv == 1){
+					if(fRecv == Recv_NG){
 						hEvent.WaitOne(50);
 						break;
 					}
 
-					fRecv = 1;
+					fRecv = Recv_NG;
 					serialPort.DiscardInBuffer();
 					serialPort.DiscardOutBuffer();
 					Thread.Sleep(100);
@@ -447,13 +447,13 @@ namespace BT60RSSI
 						break;
 					}
 
-					if(fRecv == 1){
+					if(fRecv == Recv_NG){
 						hEvent.WaitOne(50);
 						break;
 					}
 
 					strCurrentRSSI = "-*-";
-					fRecv = 1;
+					fRecv = Recv_NG;
 					serialPort.DiscardInBuffer();
 					serialPort.DiscardOutBuffer();
 					Thread.Sleep(100);
@@ -466,7 +466,7 @@ namespace BT60RSSI
 						break;
 					}
 
-					if(fRecv == 1){
+					if(fRecv == Recv_NG){
 						hEvent.WaitOne(50);
 						break;
 					}
@@ -474,7 +474,7 @@ namespace BT60RSSI
 					// fRSSI == 2 means the first "L" turned RSSI reporting off. It is sent once
 					// more, after an extra second, so reporting ends up on.
 					if(fRSSI == 2){
-						fRecv = 1;
+						fRecv = Recv_NG;
 						serialPort.DiscardInBuffer();
 						serialPort.DiscardOutBuffer();
 						Thread.Sleep(100);
@@ -488,7 +488,7 @@ namespace BT60RSSI
 							break;
 						}
 
-						if(fRecv == 1){
+						if(fRecv == Recv_NG){
 							hEvent.WaitOne(50);
 							break;
 						}
@@ -511,7 +511,7 @@ namespace BT60RSSI
 			// Reached only through break. The failed step is logged in the list with a time, then
 			// command mode is left and the port closed. A failure at "$$$" instead closes the
 			// form, since the COM port is likely wrong.
-			if(fRecv == 1){
+			if(fRecv == Recv_NG){
 				string str;
 				Count ++;
 				if(fSend == Send_CmdModeStart){
@@ -663,7 +663,7 @@ namespace BT60RSSI
 				}while(fSend != Send_xxxxx);
 				// The reply counts as failed unless a case below clears fRecv. The sender waits on
 				// hEvent and then checks this flag.
-				fRecv = 1;
+				fRecv = Recv_NG;
 				// The whole buffer is decoded, so the string also holds trailing NUL characters.
 				// Length checks on strRecv therefore always pass, and prefix compares are what
 				// decide the result.
@@ -679,15 +679,15 @@ namespace BT60RSSI
 						// Some adapters send other bytes before "CMD\r\n", so the else branch
 						// searches further into the reply for it.
 						if(strRecv.Substring(0,5) == "CMD\r\n"){//Recv_OK
-							fRecv = 0;
+							fRecv = Recv_OK;
 						}
 						else{
-							fRecv = 1;
+							fRecv = Recv_NG;
 							pos = strRecv.IndexOf("CMD");
 							if(pos > 0){
 								strErr = strRecv.Substring(pos,(strRecv.Length - pos));
 								if(strErr.Substring(0,5) == "CMD\r\n"){//Recv_OK
-									fRecv = 0;
+									fRecv = Recv_OK;
 								}
 							}
 						}
@@ -698,32 +698,32 @@ namespace BT60RSSI
 						// "+\r\n", so all four forms are accepted. fEcho is 1 for ON and 2 for
 						// OFF.
 						if(strRecv.Length >= 9 && strRecv.Substring(0,9) == "ECHO ON\r\n"){//Recv_OK
-							fRecv = 0;
+							fRecv = Recv_OK;
 							fEcho = 1;
 						}
 						else if(strRecv.Length >= 10 && strRecv.Substring(0,10) == "ECHO OFF\r\n"){//Recv_OK
-							fRecv = 0;
+							fRecv = Recv_OK;
 							fEcho = 2;
 						}
 						else if(strRecv.Length >= 12 && strRecv.Substring(0,12) == "+\r\nECHO ON\r\n"){//Recv_OK
-							fRecv = 0;
+							fRecv = Recv_OK;
 							fEcho = 1;
 						}
 						else if(strRecv.Length >= 13 && strRecv.Substring(0,13) == "+\r\nECHO OFF\r\n"){//Recv_OK
-							fRecv = 0;
+							fRecv = Recv_OK;
 							fEcho = 2;
 						}
 						else{
-							fRecv = 1;
+							fRecv = Recv_NG;
 							pos = strRecv.IndexOf("ECHO");
 							if(pos > 0){
 								strErr = strRecv.Substring(pos,(strRecv.Length - pos));
 								if(strRecv.Length >= 9 && strErr.Substring(0,9) == "ECHO ON\r\n"){//Recv_OK
-									fRecv = 0;
+									fRecv = Recv_OK;
 									fEcho = 1;
 								}
 								else if(strRecv.Length >= 10 && strErr.Substring(0,10) == "ECHO OFF\r\n"){//Recv_OK
-									fRecv = 0;
+									fRecv = Recv_OK;
 									fEcho = 2;
 								}
 							}
@@ -732,19 +732,19 @@ namespace BT60RSSI
 						break;
 					case Send_CmdModeStop://1	ctrl-B		コマンドモード終了
 						if(strRecv.Substring(0,5) == "END\r\n"){//Recv_OK
-							fRecv = 0;
+							fRecv = Recv_OK;
 						}
 						else{
-							fRecv = 1;
+							fRecv = Recv_NG;
 						}
 						hEvent.Set();
 						break;
 					case Send_SetMode://10	ESC-A		モード設定/変更/参照
 						if(strRecv.Substring(0,5) == "AOK\r\n"){//Recv_OK
-							fRecv = 0;
+							fRecv = Recv_OK;
 						}
 						else{
-							fRecv = 1;
+							fRecv = Recv_NG;
 						}
 						hEvent.Set();
 						break;
@@ -758,13 +758,13 @@ namespace BT60RSSI
 								// after its first 9 characters is shown as the firmware version.
 								// 100 is the only value serialPort_Start accepts.
 								if(strErr.Substring(0,4) == "BT62"){
-									fRecv = 0;
+									fRecv = Recv_OK;
 									fVersion = 100;
 									BeginInvoke((MethodInvoker)delegate{ Txt_Version.Text = "F/Wバージョン : " + strErr.Substring(9,(strRecv.Length - 9)); });
 									ParentForm.fVersion = 100;
 								}
 								else if(strErr.Substring(0,8) == "Ver 4.77"){
-									fRecv = 0;
+									fRecv = Recv_OK;
 									fVersion = 477;
 									BeginInvoke((MethodInvoker)delegate{ Txt_Version.Text = "F/Wバージョン : 4.77"; });
 									// On 4.77 firmware the auto re-measure option is turned off
@@ -774,13 +774,13 @@ namespace BT60RSSI
 									ParentForm.fVersion = 477;
 								}
 								else if(strErr.Substring(0,8) == "Ver 6.15"){
-									fRecv = 0;
+									fRecv = Recv_OK;
 									fVersion = 615;
 									BeginInvoke((MethodInvoker)delegate{ Txt_Version.Text = "F/Wバージョン : 6.15"; });
 									ParentForm.fVersion = 615;
 								}
 								else if(strErr.Substring(0,8) == "Ver 6.30"){
-									fRecv = 0;
+									fRecv = Recv_OK;
 									fVersion = 630;
 									BeginInvoke((MethodInvoker)delegate{ Txt_Version.Text = "F/Wバージョン : 6.30"; });
 									ParentForm.fVersion = 630;
@@ -793,7 +793,7 @@ namespace BT60RSSI
 						len = 0;
 						if(strRecv.Length > len){
 							BeginInvoke((MethodInvoker)delegate{ Txt_Device.Text = "デバイス名    : " + strRecv; });
-							fRecv = 0;
+							fRecv = Recv_OK;
 						}
 						hEvent.Set();
 						break;
@@ -801,7 +801,7 @@ namespace BT60RSSI
 						len = 0;
 						if(strRecv.Length > len){
 							BeginInvoke((MethodInvoker)delegate{ Txt_Adrs.Text = "BTアドレス    : " + strRecv; });
-							fRecv = 0;
+							fRecv = Recv_OK;
 						}
 						hEvent.Set();
 						break;
@@ -814,12 +814,12 @@ namespace BT60RSSI
 							// of the reply is therefore not detected.
 							if(pos > 0){
 								fProfile = 1;
-								fRecv = 0;
+								fRecv = Recv_OK;
 							}
 							pos = strRecv.IndexOf("HOD");
 							if(pos > 0){
 								fProfile = 2;
-								fRecv = 0;
+								fRecv = Recv_OK;
 							}
 						}
 						hEvent.Set();
@@ -830,11 +830,11 @@ namespace BT60RSSI
 							// "L" toggles RSSI reporting. A reply of "RSSI ON" or "RSSI OFF" only
 							// reports that toggle. Any other reply is taken as a reading.
 							if(strRecv.Length >= 9 && strRecv.Substring(0,9) == "RSSI ON\r\n"){
-								fRecv = 0;
+								fRecv = Recv_OK;
 								fRSSI = 1;
 							}
 							else if(strRecv.Length >= 10 && strRecv.Substring(0,10) == "RSSI OFF\r\n"){
-								fRecv = 0;
+								fRecv = Recv_OK;
 								fRSSI = 2;
 							}
 							else{
@@ -862,12 +862,12 @@ namespace BT60RSSI
 										strCurrentRSSI = string.Format("{0:D}",Byte.Parse(strW,System.Globalization.NumberStyles.HexNumber));
 									}
 								}
-								fRecv = 0;
+								fRecv = Recv_OK;
 							}
 						}
 						// On any failure the shown value goes back to "-*-". timer_Tick skips
 						// logging while that marker is present.
-						if(fRecv == 1){
+						if(fRecv == Recv_NG){
 							strCurrentRSSI = "-*-";
 						}
 						hEvent.Set();
