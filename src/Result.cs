@@ -263,7 +263,6 @@ namespace BT60RSSI
 			// becomes the port name. Without "(" the port stays COM1.
 			len = strComPort.IndexOf("(");
 			if(len > 0){
-				com_num = strComPort.Substring(len,(strComPort.Length - len));
 				pos = strComPort.IndexOf(")");
 				com_num = strComPort.Substring(len + 1,(pos - len - 1));
 			}
@@ -751,19 +750,17 @@ namespace BT60RSSI
 					case Send_GetFirmVersion://17	ESC-V(J)
 						len = 0;
 						if(strRecv.Length > len){
-							strErr = strRecv.Substring(len,(strRecv.Length - len));
 							if(strRecv.Length > 8){
-								strErr = strRecv.Substring(0,(strRecv.Length));
 								// A reply starting with "BT62" sets fVersion to 100. The text
 								// after its first 9 characters is shown as the firmware version.
 								// 100 is the only value serialPort_Start accepts.
-								if(strErr.Substring(0,4) == "BT62"){
+								if(strRecv.Substring(0,4) == "BT62"){
 									fRecv = Recv_OK;
 									fVersion = 100;
-									BeginInvoke((MethodInvoker)delegate{ Txt_Version.Text = "F/Wバージョン : " + strErr.Substring(9,(strRecv.Length - 9)); });
+									BeginInvoke((MethodInvoker)delegate{ Txt_Version.Text = "F/Wバージョン : " + strRecv.Substring(9,(strRecv.Length - 9)); });
 									ParentForm.fVersion = 100;
 								}
-								else if(strErr.Substring(0,8) == "Ver 4.77"){
+								else if(strRecv.Substring(0,8) == "Ver 4.77"){
 									fRecv = Recv_OK;
 									fVersion = 477;
 									BeginInvoke((MethodInvoker)delegate{ Txt_Version.Text = "F/Wバージョン : 4.77"; });
@@ -773,13 +770,13 @@ namespace BT60RSSI
 									BeginInvoke((MethodInvoker)delegate{ Chk_Auto.Enabled = false; });
 									ParentForm.fVersion = 477;
 								}
-								else if(strErr.Substring(0,8) == "Ver 6.15"){
+								else if(strRecv.Substring(0,8) == "Ver 6.15"){
 									fRecv = Recv_OK;
 									fVersion = 615;
 									BeginInvoke((MethodInvoker)delegate{ Txt_Version.Text = "F/Wバージョン : 6.15"; });
 									ParentForm.fVersion = 615;
 								}
-								else if(strErr.Substring(0,8) == "Ver 6.30"){
+								else if(strRecv.Substring(0,8) == "Ver 6.30"){
 									fRecv = Recv_OK;
 									fVersion = 630;
 									BeginInvoke((MethodInvoker)delegate{ Txt_Version.Text = "F/Wバージョン : 6.30"; });
@@ -845,8 +842,6 @@ namespace BT60RSSI
 									//X60 =-75,T1,DT
 									//X62 =75,T
 									if(fVersion == 100){
-										int width = strRecv.IndexOf(",");
-										strW = strRecv.Substring(len,(width - len));
 										pos = strRecv.IndexOf(",");
 										strW = strRecv.Substring((len + 1),(pos - len - 1));
 										int digit = Int32.Parse(strW,System.Globalization.NumberStyles.Integer);
@@ -856,7 +851,6 @@ namespace BT60RSSI
 										// Other firmware replies as "=-75,T1,DT". The field
 										// between '=' and the first ',' is parsed as a hex byte,
 										// so "=4B,..." gives "75".
-										strW = strRecv.Substring(len,(strRecv.Length - len));
 										pos = strRecv.IndexOf(",");
 										strW = strRecv.Substring((len + 1),(pos - len - 1));
 										strCurrentRSSI = string.Format("{0:D}",Byte.Parse(strW,System.Globalization.NumberStyles.HexNumber));
