@@ -62,7 +62,7 @@ namespace BT60RSSI
 			Int32 Length);
 		private Message MessageForm;
 		/// <summary>
-		/// Result.cs 内でのみ利用している，コンポーネント捜査修理用のコード
+		/// Result.cs 内でのみ利用している，コンポーネント管理用のコード
 		/// </summary>
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.Label label1;
@@ -88,7 +88,7 @@ namespace BT60RSSI
 		}
 
 		/// <summary>
-		/// 初期化書く
+		/// 初期化処理
 		/// </summary>
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
