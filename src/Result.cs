@@ -766,8 +766,7 @@ namespace BT60RSSI
 									BeginInvoke((MethodInvoker)delegate{ Txt_Version.Text = "F/Wバージョン : 4.77"; });
 									// On 4.77 firmware the auto re-measure option is turned off
 									// and locked.
-									BeginInvoke((MethodInvoker)delegate{ Chk_Auto.Checked = false; });
-									BeginInvoke((MethodInvoker)delegate{ Chk_Auto.Enabled = false; });
+									BeginInvoke((MethodInvoker)delegate{ Chk_Auto.Checked = false; Chk_Auto.Enabled = false; });
 									ParentForm.fVersion = 477;
 								}
 								else if(strRecv.Substring(0,8) == "Ver 6.15"){
